@@ -302,7 +302,7 @@ public class PlayerCar : MonoBehaviour
 					smokeright.emit=true;//smoke right wheel
 				} else acc=0;//dont slip backwards
 			} else {
-				if (go.smoketimer>Time.time) {
+				if (smoketimer>Time.time) {
 					smokeleft.emit=true;//smoke left wheel
 					smokeright.emit=true;//smoke right wheel
 				} else {
