@@ -200,7 +200,7 @@ public class PlayerCar : MonoBehaviour
 			smoketimer=Time.time+1f;//start wheel smoke
 		}   
 	}
-	void Start(){}
+	void Start(){strg=SaveAB.controli;}//steer with the control setting
 	void FixedUpdate()//not friction sec
 	{
 		

@@ -18,8 +18,8 @@ public class SaveAB : MonoBehaviour
 		[System.NonSerialized]
 		public static bool musiki=true;//music setting
 		/// <summary>
-		/// PlayerCar steering reads its own strg field, where 1 means the touch buttons and 0 means
-		/// the joystick.
+		/// PlayerCar's Start copies it into its strg field for steering: 1 means the touch buttons
+		/// and 0 means the joystick.
 		/// </summary>
 		[System.NonSerialized]
 		public static int controli=1;//control setting
