@@ -51,13 +51,13 @@ public class Scene
 		b.GetType().GetMethod(method,BindingFlags.Instance|BindingFlags.Public|BindingFlags.NonPublic)?.Invoke(b,args);
 	}
 
-	public void Frame(string button=null){//one frame of 0.02 s, a finger on the button if one is named
+	public void Frame(string button=null){//one frame of 0.02 s, a finger on each button named, joined by +
 		Time.deltaTime=0.02f*Time.timeScale;
 		Time.time+=Time.deltaTime;
 		Vector3 p=player.targetcube.position;
 		p.z=car.transform.position.z+20;//the camera rig carries it along the road
 		player.targetcube.position=p;
-		Input.touches=button==null ? new Touch[0] : new Touch[]{new Touch{position=new Vector2(Array.IndexOf(buttons,button)*100+50,50)}};
+		Input.touches=button==null ? new Touch[0] : Array.ConvertAll(button.Split('+'),b => new Touch{position=new Vector2(Array.IndexOf(buttons,b)*100+50,50)});
 		foreach (MonoBehaviour b in behaviours) Call(b,"FixedUpdate");
 		foreach (MonoBehaviour b in behaviours) Call(b,"Update");
 	}
@@ -68,7 +68,7 @@ public class Scene
 		string c=w[0];
 		int n=0;
 		float x=0;
-		if (c=="wait" || c=="gas" || c=="brake" || c=="left" || c=="right"){
+		if (c=="wait" || Array.TrueForAll(c.Split('+'),b => b=="gas" || b=="brake" || b=="left" || b=="right")){
 			if (w.Length!=2 || !int.TryParse(w[1],out n) || n<1) return "malformed command: "+line+" (say "+c+" N)";
 			for (int i=0;i<n;i++) Frame(c=="wait" ? null : c);
 		} else if (c=="joy"){

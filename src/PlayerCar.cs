@@ -503,10 +503,11 @@ public class PlayerCar : MonoBehaviour
 				crashvel.z=rigidbody.velocity.z-0.5f;
 				rigidbody.velocity=crashvel;
 			}
-			// Brake is released when no finger is down; with touches it is set again each frame
-			// from the brake button test.
+			// Brake is released when no finger is down; with touches it stays on while any finger
+			// is on the brake button.
 			if (Input.touchCount<1) brake=false;//if no touch
 			var b=0;//for every finger touch you can 
+			bool braked=false, lefthit=false, righthit=false;//buttons held by a finger this frame
 			foreach (Touch touch in Input.touches)//for every touch
 			{
 				// Any touch outside both steer buttons eases the steer wheel back to center.
@@ -520,7 +521,8 @@ public class PlayerCar : MonoBehaviour
 					targetcube.transform.Translate(Vector3.right*(handling*0.5f)*Time.deltaTime);
 					SetAlpha(leftshow,0.2f);
 					timerleft=Time.time+0.2f;
-				} else SetAlpha(leftshow,0.8f);
+					lefthit=true;
+				} else if (!lefthit) SetAlpha(leftshow,0.8f);
 				//steer left over
 				//steer right button
 				if (right.HitTest(touch.position) && right.active==true){
@@ -531,7 +533,8 @@ public class PlayerCar : MonoBehaviour
 					targetcube.transform.Translate(Vector3.left*(handling*0.5f)*Time.deltaTime);
 					SetAlpha(rightshow,0.2f);
 					timerright=Time.time+0.2f;
-				} else SetAlpha(rightshow,0.8f);
+					righthit=true;
+				} else if (!righthit) SetAlpha(rightshow,0.8f);
 				//steer right over
 				
 				//cost nos if possible
@@ -552,13 +555,15 @@ public class PlayerCar : MonoBehaviour
 				if (brakebutton.HitTest(touch.position) && brakebutton.active==true){
 					if (brake==false) SFX.audio.PlayOneShot(brakesound);
 					brake=true;//brake on
+					braked=true;
 					Quaternion brakerot=rotobj.transform.rotation;
 					brakerot.z=rotobj.transform.rotation.z-0.02f;
 					rotobj.transform.rotation=brakerot;
 					timerbrake=Time.time+0.2f;
-				} else brake=false;//brake off
+				}
 				b++;//for every finger touch 
 			}
+			if (!braked) brake=false;//brake off
 		} else Time.timeScale=1;
 	}
 	private static void SetAlpha(GUITexture tex, float alpha){//set the alpha of a gui texture

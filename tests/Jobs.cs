@@ -61,6 +61,11 @@ public class Jobs
 		Assert.False(PlayerCar.brake);
 		s.Run("brake 1");
 		Assert.Equal(2,Heard("sound: brakesound"));
+		s.Run("gas 20");
+		float v=PlayerCar.speed;
+		s.Run("brake+gas 5");//a finger on each
+		Assert.True(PlayerCar.speed<v);
+		Assert.Equal(3,Heard("sound: brakesound"));
 	}
 
 	[Fact]
@@ -93,6 +98,8 @@ public class Jobs
 		s.Run("right 30");
 		Assert.True((s.car.transform.rotation*Vector3.forward).x>0);
 		Assert.Equal(0.2f,s.player.rightshow.color.a);
+		s.Run("left+brake 3");//braking with another finger
+		Assert.Equal(0.2f,s.player.leftshow.color.a);
 	}
 
 	[Fact]
