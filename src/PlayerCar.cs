@@ -155,12 +155,11 @@ public class PlayerCar : MonoBehaviour
 	
 
 	void OnCollisionEnter(Collision collision){
-		bool vib=true;
 		if (collision.gameObject.tag == "car") {
 			ContactPoint contact = collision.contacts[0];
 			Quaternion rot = Quaternion.FromToRotation(Vector3.up, contact.normal);
 			Vector3 pos = contact.point;
-			Transform expl = (Transform) Instantiate(ram, pos, rot);
+			Instantiate(ram, pos, rot);
 		}//Ram Effect for collision
 		
 		//generell crash stuff
@@ -179,7 +178,7 @@ public class PlayerCar : MonoBehaviour
 			autobahnControl.crashes++;
 			//cam shake effect
 			cam.animation.Play("cam_shake",PlayMode.StopAll);
-			if (camstatus.status==0 && SaveAB.vibi==vib)Handheld.Vibrate();//vibration for Android/iOS
+			if (camstatus.status==0 && SaveAB.vibi)Handheld.Vibrate();//vibration for Android/iOS
 			// Ten hits take full health to zero.
 			leben-=10;//less health
 			//if the collision was not with the police
@@ -235,7 +234,6 @@ public class PlayerCar : MonoBehaviour
 	}
 	void Update()//not friction sec
 	{
-		bool ht=true;
 		// Gears are fractions of max: with max 299 they are about 74.75, 99.67, 199.33 and 299.
 		gear1=max/4;
 		gear2=max/3;
@@ -247,7 +245,7 @@ public class PlayerCar : MonoBehaviour
 		if (timerright>Time.time) SetAlpha(rightshow,0.2f); else SetAlpha(rightshow,0.5f);
 		if (nostimer>Time.time) SetAlpha(nosbutton,0.2f); else SetAlpha(nosbutton,0.5f);
 		//buttonanimation end
-		if (camstatus.status==0 && SaveAB.soundi==ht) audio.enabled=true; else audio.enabled=false;//turn off audio in menus
+		if (camstatus.status==0 && SaveAB.soundi) audio.enabled=true; else audio.enabled=false;//turn off audio in menus
 		//pitch of engine sound
 		if (speedint < gear1) audio.pitch=speedint/gear1+2;
 		if (speedint>gear1 && speedint<gear2) audio.pitch=speed/gear2+2;
@@ -339,9 +337,8 @@ public class PlayerCar : MonoBehaviour
 			//player dead
 			if (leben <= 0){
 				if (!dead) SFX.audio.PlayOneShot(expsound);
-				int g=0;
 				Vector3 deadscale=lebensbar.transform.localScale;
-				deadscale.x=g;
+				deadscale.x=0;
 				lebensbar.transform.localScale=deadscale;
 				explosion.active=true;
 				dead=true;
@@ -506,7 +503,6 @@ public class PlayerCar : MonoBehaviour
 			// Brake is released when no finger is down; with touches it stays on while any finger
 			// is on the brake button.
 			if (Input.touchCount<1) brake=false;//if no touch
-			var b=0;//for every finger touch you can 
 			bool braked=false, lefthit=false, righthit=false;//buttons held by a finger this frame
 			foreach (Touch touch in Input.touches)//for every touch
 			{
@@ -561,7 +557,6 @@ public class PlayerCar : MonoBehaviour
 					rotobj.transform.rotation=brakerot;
 					timerbrake=Time.time+0.2f;
 				}
-				b++;//for every finger touch 
 			}
 			if (!braked) brake=false;//brake off
 		} else Time.timeScale=1;
