@@ -206,29 +206,23 @@ public class PlayerCar : MonoBehaviour
 		// Upward speed above 3 is cut to zero so impacts cannot launch the car; smaller upward
 		// speeds are kept.
 		if (rigidbody.velocity.y > 3) {
-			Vector3 a = rigidbody.velocity;
-			a.x=rigidbody.velocity.x;
-			a.z=rigidbody.velocity.z;
-			a.y = 0;
-			rigidbody.velocity=a;
+			Vector3 vel = rigidbody.velocity;
+			vel.y = 0;
+			rigidbody.velocity=vel;
 		}//velocity to 0 when go to high 
 		
 		// Forward and sideways rigidbody velocity is always cleared here, so movement comes only
 		// from Translate in Update, not from physics.
 		if (rigidbody.velocity.z > 0 || rigidbody.velocity.z < 0) {
-			Vector3 a = rigidbody.velocity;
-			a.x=rigidbody.velocity.x;
-			a.z = 0;
-			a.y=rigidbody.velocity.y;
-			rigidbody.velocity=a;
+			Vector3 vel = rigidbody.velocity;
+			vel.z = 0;
+			rigidbody.velocity=vel;
 		}//velocity to 0 when go to forward
 		
 		if (rigidbody.velocity.x > 0 || rigidbody.velocity.x < 0) {
-			Vector3 a = rigidbody.velocity;
-			a.x = 0;
-			a.z=rigidbody.velocity.z;
-			a.y=rigidbody.velocity.y;
-			rigidbody.velocity=a;
+			Vector3 vel = rigidbody.velocity;
+			vel.x = 0;
+			rigidbody.velocity=vel;
 		}//velocity to 0 when go to left or right
 		
 	}
@@ -343,10 +337,8 @@ public class PlayerCar : MonoBehaviour
 				explosion.active=true;
 				dead=true;
 				Vector3 vel=rigidbody.velocity;
-				vel.y=rigidbody.velocity.y+200;
-				rigidbody.velocity=vel;
-				vel=rigidbody.velocity;
-				vel.z=rigidbody.velocity.z-50;
+				vel.y+=200;
+				vel.z-=50;
 				rigidbody.velocity=vel;
 				camstatus.status=1;
 				
