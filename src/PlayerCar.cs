@@ -559,27 +559,27 @@ public class PlayerCar : MonoBehaviour
 		tex.color = c;
 	}
 	public void lookAt_wheel(){//turn wheel into default position
-		Vector3 a = targetwheel.position - wheel.transform.position;
-		Quaternion b = Quaternion.LookRotation (a);
+		Vector3 dir = targetwheel.position - wheel.transform.position;
+		Quaternion rot = Quaternion.LookRotation (dir);
 		// Eases a fraction of Time.deltaTime*5 toward the target each frame; it is not a
 		// fixed-time turn.
-		wheel.transform.rotation = Quaternion.Slerp (wheel.transform.rotation, b, Time.deltaTime * 5);
+		wheel.transform.rotation = Quaternion.Slerp (wheel.transform.rotation, rot, Time.deltaTime * 5);
 	}
 	public void lookAt_wheel_left(){//turn wheel left
-		Vector3 a = targetwheelleft.position - wheel.transform.position;
-		Quaternion b = Quaternion.LookRotation (a);
-		wheel.transform.rotation = Quaternion.Slerp (wheel.transform.rotation, b, Time.deltaTime * 5);
+		Vector3 dir = targetwheelleft.position - wheel.transform.position;
+		Quaternion rot = Quaternion.LookRotation (dir);
+		wheel.transform.rotation = Quaternion.Slerp (wheel.transform.rotation, rot, Time.deltaTime * 5);
 	}
 	public void lookAt_wheel_right(){//turn wheel right
-		Vector3 a = targetwheelright.position - wheel.transform.position;
-		Quaternion b = Quaternion.LookRotation (a);
-		wheel.transform.rotation = Quaternion.Slerp (wheel.transform.rotation, b, Time.deltaTime * 5);
+		Vector3 dir = targetwheelright.position - wheel.transform.position;
+		Quaternion rot = Quaternion.LookRotation (dir);
+		wheel.transform.rotation = Quaternion.Slerp (wheel.transform.rotation, rot, Time.deltaTime * 5);
 	}
 	public void lookAt_only(){//turn player to steer target
-		Vector3 a = targetcube.position - transform.position;
-		a.y=0;
-		Quaternion b = Quaternion.LookRotation (a);
+		Vector3 dir = targetcube.position - transform.position;
+		dir.y=0;
+		Quaternion rot = Quaternion.LookRotation (dir);
 		// Only the flat direction to targetcube is used, so the car turns but never tilts.
-		transform.rotation = Quaternion.Slerp (transform.rotation, b, Time.deltaTime * 25);
+		transform.rotation = Quaternion.Slerp (transform.rotation, rot, Time.deltaTime * 25);
 	}
 }
