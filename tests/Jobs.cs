@@ -1,4 +1,4 @@
-// The jobs of ../shared/jobs.md through the example's scene, one test a job, then the rules they rest on.
+// The game's jobs through the example's scene, one test a job, then the rules they rest on.
 using System;
 using System.IO;
 using System.Linq;
@@ -13,7 +13,7 @@ public class Jobs
 	StringWriter heard=new StringWriter();//sounds, vibration, animations and spawns
 
 	static (FieldInfo f,object v)[] first=new Type[]{typeof(PlayerCar),typeof(SaveAB),typeof(autobahnControl),typeof(camstatus),typeof(go),typeof(Time),typeof(Input)}
-		.SelectMany(t => t.GetFields(BindingFlags.Static|BindingFlags.Public|BindingFlags.NonPublic)).Select(f => (f,f.GetValue(null))).ToArray();//the statics as the first commit gives them
+		.SelectMany(t => t.GetFields(BindingFlags.Static|BindingFlags.Public|BindingFlags.NonPublic)).Select(f => (f,f.GetValue(null))).ToArray();//the statics as the game starts with them
 
 	Scene Make(params string[] settings){//statics back to their first values, then a new scene
 		foreach ((FieldInfo f,object v) in first) f.SetValue(null,v);
